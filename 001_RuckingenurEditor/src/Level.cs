@@ -68,7 +68,7 @@ namespace RuckingenurEditor
             // filename no image loads and the old surface is kept.
             if (Filename != null)
             {
-                string filePath = Path.GetDirectoryName(Filename) + "\\" + ImageFilename;
+                string filePath = Path.GetDirectoryName(Filename) + Path.DirectorySeparatorChar + ImageFilename;
 
                 if (File.Exists(filePath))
                     srfBackground = new Surface(filePath);

@@ -5,7 +5,6 @@ using System.Drawing;
 
 using RuckingenurEditor.Widgets;
 using System.IO;
-using SdlDotNet.Graphics.Primitives;
 using SdlDotNet.Graphics;
 using System.Diagnostics;
 using System.Runtime.InteropServices;

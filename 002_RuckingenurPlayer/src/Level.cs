@@ -4,8 +4,6 @@ using System.Drawing;
 using System.IO;
 
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Primitives;
-using SdlDotNet.Widgets;
 using SdlDotNet.Core;
 using SdlDotNet.Input;
 
@@ -83,9 +81,9 @@ namespace RuckingenurPlayer
 		{
 			if (Filename != null)
 			{
-				// For "levels/one.lvl" and "bg.png" the path becomes "levels\bg.png". A missing
+				// For "levels/one.lvl" and "bg.png" the path becomes "levels/bg.png". A missing
 				// file clears the background instead of throwing.
-				string path = Path.GetDirectoryName(Filename) + "\\" + ImageFilename;
+				string path = Path.GetDirectoryName(Filename) + Path.DirectorySeparatorChar + ImageFilename;
 				if (File.Exists(path))
 				{
 					// Load background image

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Primitives;
 using SdlDotNet.Audio;
+using Font = SdlDotNet.Graphics.Font;
 
 namespace RuckingenurPlayer
 {

@@ -8,7 +8,7 @@ using System.Collections.Specialized;
 using SdlDotNet.Core;
 using SdlDotNet.Input;
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Primitives;
+using Font = SdlDotNet.Graphics.Font;
 using SdlDotNet.Audio;
 using LuaInterface;
 using RuckingenurPlayer.Widgets;
@@ -530,7 +530,7 @@ namespace RuckingenurPlayer
 				{
 					double	distance	= Math.Sqrt(Math.Pow(testPointLoc.X - probeLoc[p].X, 2) + Math.Pow(testPointLoc.Y - probeLoc[p].Y, 2));
 					
-					if(probeOut[p] && distance < 9 && pulseStates[p] != PinState.None)
+					if(probeOut[p] && distance < 9 && pulseStates[p] != PinState.Floating)
 					{
 						pinState		= pulseStates[p];
 					}
@@ -1174,7 +1174,7 @@ namespace RuckingenurPlayer
 			}
 			else
 			{
-				string soundPath = workingDir + "\\" + soundName;
+				string soundPath = workingDir + Path.DirectorySeparatorChar + soundName;
 				if(File.Exists(soundPath)) ResourceDatabase.GetSound(soundPath).Play();
 			}
 		}
@@ -1239,7 +1239,7 @@ namespace RuckingenurPlayer
 			}
 
 			ResourceDatabase.GetSound("_beep").Play();
-			string sheetFilename = workingDir + "\\" + datasheetImageFilename;
+			string sheetFilename = workingDir + Path.DirectorySeparatorChar + datasheetImageFilename;
 			if(File.Exists(sheetFilename) == false)
 			{
 				LuaPrint("ERROR: Image \"" + datasheetImageFilename + "\" not found in level directory.");
@@ -1276,7 +1276,7 @@ namespace RuckingenurPlayer
 				}
 			}
 			
-			string scriptPath = workingDir + "\\script.lua";
+			string scriptPath = workingDir + Path.DirectorySeparatorChar + "script.lua";
 			if(File.Exists(scriptPath) == false)
 			{
 				MessageBox.Show("Unable to locate \"script.lua\" in level directory.", "Ruckingenur Player", MessageBoxButtons.OK, MessageBoxIcon.Error);

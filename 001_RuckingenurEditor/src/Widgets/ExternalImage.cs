@@ -45,7 +45,7 @@ namespace RuckingenurEditor.Widgets
                 // The image is looked up next to the level file. With an empty name this is just
                 // the directory, which File.Exists reports as missing, so the placeholder size is
                 // used.
-                String filename = Path.GetDirectoryName(m_myLevel.Filename) + "\\" + ImageFilename;
+                String filename = Path.GetDirectoryName(m_myLevel.Filename) + Path.DirectorySeparatorChar + ImageFilename;
                 if (File.Exists(filename))
                 {
                     srfImage = new Surface(filename);

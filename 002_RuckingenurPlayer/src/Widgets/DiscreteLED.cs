@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Primitives;
-using SdlDotNet.Widgets;
 using SdlDotNet.Core;
 using SdlDotNet.Input;
 

@@ -1,4 +1,3 @@
-using RuckingenurPlayer.Engine;
 
 namespace RuckingenurPlayer.Widgets
 {

@@ -4,9 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 
-using SdlDotNet;
 using SdlDotNet.Core;
 using SdlDotNet.Graphics;
+using Font = SdlDotNet.Graphics.Font;
 
 namespace RuckingenurPlayer.Widgets
 {
@@ -127,7 +127,7 @@ namespace RuckingenurPlayer.Widgets
             // size and flag are kept.
             if (m_myLevel.Filename != null)
             {
-                string filename = Path.GetDirectoryName(m_myLevel.Filename) + "\\" + ImageFilename;
+                string filename = Path.GetDirectoryName(m_myLevel.Filename) + Path.DirectorySeparatorChar + ImageFilename;
 
                 if (File.Exists(filename))
                 {

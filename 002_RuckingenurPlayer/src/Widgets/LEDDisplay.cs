@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using System.Drawing;
-using SdlDotNet;
 using SdlDotNet.Core;
 using SdlDotNet.Graphics;
 

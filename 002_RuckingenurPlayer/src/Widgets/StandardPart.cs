@@ -2,7 +2,6 @@ using System;
 
 using System.ComponentModel;
 using System.Drawing;
-using SdlDotNet;
 using SdlDotNet.Core;
 using SdlDotNet.Graphics;
 

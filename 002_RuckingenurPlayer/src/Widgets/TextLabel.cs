@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 
 using SdlDotNet.Graphics;
+using Font = SdlDotNet.Graphics.Font;
 using SdlDotNet.Core;
 
 namespace RuckingenurPlayer.Widgets

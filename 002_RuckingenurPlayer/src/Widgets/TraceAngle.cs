@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Primitives;
 
 namespace RuckingenurPlayer.Widgets
 {
