@@ -496,7 +496,7 @@ namespace RuckingenurEditor
                     case "Button":
                         return new Widgets.Button(openedLevel);
                     case "Switch":
-                        return new Switch(openedLevel);
+                        return new Widgets.Switch(openedLevel);
                     case "LCD Display":
                         return new LCDDisplay(openedLevel);
                     case "Text Label":

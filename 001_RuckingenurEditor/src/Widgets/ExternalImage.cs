@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 
 using SdlDotNet.Graphics;
+using Font = SdlDotNet.Graphics.Font;
 
 namespace RuckingenurEditor.Widgets
 {
