@@ -266,6 +266,10 @@ namespace RuckingenurEditor
                 if (e.Button == MouseButtons.Left)
                 {
                     toolboxMouseDown = true;
+                    // As a native list view does once a drag begins, let go of the mouse, so that
+                    // leaving the toolbox and entering the canvas are seen while the button is held.
+                    toolBox.Capture = true;
+                    toolBox.Capture = false;
                 }
             }
 
