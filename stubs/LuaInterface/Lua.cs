@@ -61,7 +61,7 @@ namespace LuaInterface
 
         public LuaFunction GetFunction(string fullPath)
         {
-            NLua.LuaFunction function = lua.GetFunction(fullPath);
+            NLua.LuaFunction function = lua[fullPath] as NLua.LuaFunction;
             return function == null ? null : new LuaFunction(function);
         }
 

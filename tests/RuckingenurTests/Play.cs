@@ -1,7 +1,10 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using SdlDotNet.Core;
+using SdlDotNet.Input;
 using Xunit;
 using Player = RuckingenurPlayer.RuckingenurPlayer;
 
@@ -18,12 +21,18 @@ namespace RuckingenurTests
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "ruck-" + Guid.NewGuid().ToString("N"));
         public readonly Player Player;
 
+        // Every level function, doing nothing, on the script's first line: a test defines again
+        // those it needs.
+        const string Prelude = "function LEVEL_Update(dt) end function LEVEL_ReadVoltage(id) return 0 end function LEVEL_SetPulse(id, state) end " +
+            "function LEVEL_ReadDebug(id) end function LEVEL_WriteDebug(id, register, value) end function LEVEL_WriteSerial(id, c) end " +
+            "function LEVEL_WidgetEvent(name, event) end function LEVEL_TimerCallback(name) end ";
+
         public Play(string level, string script)
         {
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             Directory.CreateDirectory(Folder);
             File.WriteAllText(Path.Combine(Folder, "level.ruck"), level + "\n_Level;background=;objective=Fix the board\n");
-            File.WriteAllText(Path.Combine(Folder, "script.lua"), script);
+            File.WriteAllText(Path.Combine(Folder, "script.lua"), Prelude + script);
             Player = new Player();
         }
 
@@ -60,9 +69,39 @@ namespace RuckingenurTests
             typeof(Player).GetMethod("Events_" + handler, Any).Invoke(Player, new object[] { null, e });
         }
 
+        public void Click(int x, int y)
+        {
+            Raise("MouseButtonDown", new MouseButtonEventArgs(new Point(x, y)));
+            Raise("MouseButtonUp", new MouseButtonEventArgs(new Point(x, y)));
+        }
+
+        public void Type(Keys key, string character)
+        {
+            Raise("KeyboardDown", new KeyboardEventArgs(key, character));
+        }
+
+        /// <summary>
+        /// Drags probe p from its tray so that its tip rests on (x, y).
+        /// </summary>
+        public void Probe(int p, int x, int y)
+        {
+            Point home = Get<Point[]>("probeHome")[p];
+            Raise("MouseButtonDown", new MouseButtonEventArgs(new Point(home.X + 5, home.Y + 5)));
+            Raise("MouseMotion", new MouseMotionEventArgs(new Point(x + 25, y - 25)));
+            Raise("MouseButtonUp", new MouseButtonEventArgs(new Point(x + 25, y - 25)));
+        }
+
         public T Get<T>(string field)
         {
             return (T)typeof(Player).GetField(field, Any).GetValue(Player);
+        }
+
+        /// <summary>
+        /// The text of an LCD display of the level.
+        /// </summary>
+        public string Shown(string display)
+        {
+            return ((RuckingenurPlayer.Widgets.LCDDisplay)Player.GetWidgetByName(display)).PropValue;
         }
 
         public string[] Console { get { return Get<string[]>("luaConsoleText"); } }
