@@ -81,7 +81,8 @@ namespace LuaInterface
             }
             catch (NLua.Exceptions.LuaException e)
             {
-                throw new LuaException(e.Message, e);
+                // A C# exception thrown in a registered function tells its own message.
+                throw new LuaException(e.InnerException != null ? e.InnerException.Message : e.Message, e);
             }
         }
 

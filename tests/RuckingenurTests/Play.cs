@@ -31,16 +31,17 @@ namespace RuckingenurTests
         {
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             Directory.CreateDirectory(Folder);
-            File.WriteAllText(Path.Combine(Folder, "level.ruck"), level + "\n_Level;background=;objective=Fix the board\n");
+            File.WriteAllText(Path.Combine(Folder, "level.ruck"), level + (level == "" ? "" : "\n") + "_Level;background=;objective=Fix the board\n");
             File.WriteAllText(Path.Combine(Folder, "script.lua"), Prelude + script);
             Player = new Player();
         }
 
         /// <summary>
         /// Plays the level: each step runs on its own tick, before the player's update, and the
-        /// game ends after the given number of ticks unless the player ends it first.
+        /// game ends after the given number of ticks unless the player ends it first. Returns the
+        /// number of ticks played.
         /// </summary>
-        public void Run(int ticks, params Action[] steps)
+        public int Run(int ticks, params Action[] steps)
         {
             int tick = 0;
             EventHandler<TickEventArgs> driver = (sender, e) =>
@@ -59,6 +60,7 @@ namespace RuckingenurTests
                 foreach (string name in new[] { "Quit", "Tick", "KeyboardDown", "MouseButtonDown", "MouseButtonUp", "MouseMotion" })
                     typeof(Events).GetField(name, Any).SetValue(null, null);
             }
+            return tick;
         }
 
         /// <summary>
