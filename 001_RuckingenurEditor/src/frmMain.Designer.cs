@@ -213,10 +213,6 @@ namespace RuckingenurEditor
             // 
             this.menuMain.AutoSize = false;
             this.menuMain.Dock = System.Windows.Forms.DockStyle.None;
-            this.menuMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.fileToolStripMenuItem,
-            this.runF5ToolStripMenuItem,
-            this.reloadAllImagesFToolStripMenuItem});
             this.menuMain.Location = new System.Drawing.Point(0, 0);
             this.menuMain.Name = "menuMain";
             this.menuMain.Size = new System.Drawing.Size(1265, 24);
@@ -299,6 +295,12 @@ namespace RuckingenurEditor
             this.reloadAllImagesFToolStripMenuItem.Size = new System.Drawing.Size(127, 20);
             this.reloadAllImagesFToolStripMenuItem.Text = "Reload All Images (F6)";
             this.reloadAllImagesFToolStripMenuItem.Click += new System.EventHandler(this.reloadAllImagesFToolStripMenuItem_Click);
+            // The items join the menu once their shortcut keys are set: Mono only registers the
+            // shortcut of a top-level item when it joins a menu.
+            this.menuMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.fileToolStripMenuItem,
+            this.runF5ToolStripMenuItem,
+            this.reloadAllImagesFToolStripMenuItem});
             // 
             // widgetContextMenu
             // 
