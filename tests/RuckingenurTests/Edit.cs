@@ -48,6 +48,57 @@ namespace RuckingenurTests
             Call("pnlRender_" + handler, null, new MouseEventArgs(button, 1, x, y, 0));
         }
 
+        /// <summary>
+        /// Runs the action while a dialog that opens is answered with the button of that text;
+        /// true if one was.
+        /// </summary>
+        public static bool Answer(string button, Action action)
+        {
+            bool answered = false;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    foreach (Button b in Buttons(form))
+                        if (b.Text.Replace("&", "") == button && form.Modal)
+                        {
+                            timer.Stop();
+                            answered = true;
+                            b.PerformClick();
+                            return;
+                        }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+            return answered;
+        }
+
+        static System.Collections.Generic.IEnumerable<Button> Buttons(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is Button) yield return (Button)c;
+                foreach (Button b in Buttons(c)) yield return b;
+            }
+        }
+
+        public T Widget<T>(string kind, int x, int y) where T : RuckingenurEditor.Widget
+        {
+            T w = (T)Form.CreateWidget(kind);
+            w.X = x;
+            w.Y = y;
+            Call("UpdateWidgetList");
+            return w;
+        }
+
+        public void Menu(string item, string answer = null)
+        {
+            Action click = () => Call(item + "ToolStripMenuItem_Click", null, EventArgs.Empty);
+            if (answer == null) click();
+            else Answer(answer, click);
+        }
+
         public void Dispose()
         {
             Set("fileDirty", false);
