@@ -234,9 +234,8 @@ namespace RuckingenurTests
             finally
             {
                 Xdotool("search --name \"Ruckingenur Player\" windowclose");
-                foreach (Process p in Process.GetProcesses().Where(p => CommandLine(p).Contains("RuckingenurPlayer.exe")))
-                    p.Kill();
-                editor.Kill();
+                foreach (Process p in Process.GetProcesses().Where(p => CommandLine(p).Contains("RuckingenurPlayer.exe")).Concat(new[] { editor }))
+                    if (!p.HasExited) p.Kill();
             }
         }
 
