@@ -278,7 +278,7 @@ namespace RuckingenurTests
         {
             for (int i = 0; i < 100; i++, Thread.Sleep(100))
             {
-                string found = Xdotool("search --name \"" + name + "\"");
+                string found = Xdotool("search --onlyvisible --name \"" + name + "\"");
                 if (found != "") return found.Split('\n')[0];
             }
             return null;
