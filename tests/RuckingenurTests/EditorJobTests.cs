@@ -52,7 +52,7 @@ namespace RuckingenurTests
                         edit.Mouse("MouseMove", 301, 151);
                         edit.Mouse("MouseUp", 301, 151);
                         Assert.Equal(new Point(300, 150), new Point(w.X, w.Y));
-                        Assert.Equal(item.Text.Replace(" - ", "").Replace(" ", ""), w.GetType().Name.Replace("Trace", "Trace"));
+                        Assert.Equal(item.Text.Replace(" - ", "").Replace(" ", ""), w.GetType().Name);
                     }
                 }
                 Assert.Equal(19, edit.Level.WidgetList.Count);
