@@ -6,11 +6,9 @@ namespace SdlDotNet.Audio
 {
     public class Sound
     {
-        readonly byte[] data;
-
         public Sound(string fileName)
         {
-            data = File.ReadAllBytes(fileName);
+            File.ReadAllBytes(fileName);
         }
 
         public void Play()

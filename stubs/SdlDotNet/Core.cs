@@ -50,7 +50,7 @@ namespace SdlDotNet.Core
 
         public static void QuitApplication()
         {
-            if (Video.Window != null) Video.Window.Leave();
+            if (Video.Window != null) Video.Window.Finish();
         }
 
         internal static void Raise<T>(EventHandler<T> handler, T e) where T : EventArgs
@@ -93,7 +93,7 @@ namespace SdlDotNet.Core
             timer.Start();
         }
 
-        public void Leave()
+        public void Finish()
         {
             leaving = true;
             timer.Stop();
