@@ -197,7 +197,7 @@ namespace RuckingenurEditor
             this.toolBox.Location = new System.Drawing.Point(1027, 50);
             this.toolBox.MultiSelect = false;
             this.toolBox.Name = "toolBox";
-            this.toolBox.Scrollable = false;
+            this.toolBox.Scrollable = true;
             this.toolBox.Size = new System.Drawing.Size(238, 350);
             this.toolBox.Sorting = System.Windows.Forms.SortOrder.Ascending;
             this.toolBox.TabIndex = 4;
@@ -494,7 +494,7 @@ namespace RuckingenurEditor
             // frmMain
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.AutoSize = true;
             this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;

@@ -158,6 +158,7 @@ namespace RuckingenurEditor
                 }
 
                 NewLevel();
+                SelectWidget(null, true);
             }
 
             // Menu File->Open
@@ -674,6 +675,7 @@ namespace RuckingenurEditor
             else
             {
                 ReloadAllImages();
+                Redraw();
             }
         }
 
@@ -738,6 +740,7 @@ namespace RuckingenurEditor
                     break;
             }
             Redraw();
+            propertyGrid.Refresh();
         }
 
         private void runF5ToolStripMenuItem_Click(object sender, EventArgs e)

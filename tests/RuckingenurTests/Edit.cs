@@ -41,6 +41,14 @@ namespace RuckingenurTests
         }
 
         /// <summary>
+        /// The colour that the canvas shows at the point.
+        /// </summary>
+        public System.Drawing.Color Pixel(int x, int y)
+        {
+            return Get<SdlDotNet.Graphics.Surface>("srfScreen").GetColors(new System.Drawing.Rectangle(x, y, 1, 1))[0, 0];
+        }
+
+        /// <summary>
         /// Presses, moves or releases the left (or right) button on the canvas.
         /// </summary>
         public void Mouse(string handler, int x, int y, MouseButtons button = MouseButtons.Left)

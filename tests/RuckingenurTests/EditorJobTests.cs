@@ -167,8 +167,12 @@ namespace RuckingenurTests
                 edit.Call("DirtyLevel");
                 edit.Menu("new", "Cancel");
                 Assert.Single(edit.Level.WidgetList);
+                edit.Call("Redraw");
+                Assert.NotEqual(Color.White.ToArgb(), edit.Pixel(20, 20).ToArgb());
                 edit.Menu("new", "No");
                 Assert.Empty(edit.Level.WidgetList);
+                Assert.Same(edit.Level, edit.Get<PropertyGrid>("propertyGrid").SelectedObject);
+                Assert.Equal(Color.White.ToArgb(), edit.Pixel(20, 20).ToArgb());
                 Assert.Equal("Untitled Level - Ruckingenur Editor", edit.Form.Text);
 
                 edit.Widget<Widget>("Switch", 30, 40);
@@ -205,12 +209,16 @@ namespace RuckingenurTests
                 edit.Level.ImageFilename = "bg.png";
                 Assert.True(Edit.Answer("OK", () => edit.Menu("reloadAllImagesF")));
                 new Bitmap(30, 20).Save(Path.Combine(edit.Folder, "pic.png"));
-                new Bitmap(40, 40).Save(Path.Combine(edit.Folder, "bg.png"));
+                using (Bitmap background = new Bitmap(40, 40))
+                {
+                    Graphics.FromImage(background).Clear(Color.Red);
+                    background.Save(Path.Combine(edit.Folder, "bg.png"));
+                }
                 edit.Level.Filename = Path.Combine(edit.Folder, "b.ruck");
                 Assert.Equal(new Size(200, 50), picture.GetBoundingBox().Size);
                 Assert.False(Edit.Answer("OK", () => edit.Menu("reloadAllImagesF")));
                 Assert.Equal(new Size(30, 20), picture.GetBoundingBox().Size);
-                Assert.NotNull(typeof(RuckingenurEditor.Level).GetField("srfBackground", Play.Any).GetValue(edit.Level));
+                Assert.Equal(Color.Red.ToArgb(), edit.Pixel(35, 35).ToArgb());
             }
         }
 
