@@ -105,10 +105,10 @@ namespace RuckingenurEditor
             foreach (String str in serialData.Split(";".ToCharArray()))
             {
                 // each of these variables should be of the form "name=value"
-                string[] var = str.Split("=,".ToCharArray());
+                string[] var = str.Split("=".ToCharArray(), 2);
 
-                // Exactly two pieces are required, so an objective or background name containing
-                // ';', '=' or ',' is silently dropped on load.
+                // Only the first '=' splits, so an objective or background name may hold '=' or
+                // ','; one containing ';' is cut there.
                 if (var.Length != 2)
                     continue;
 
@@ -132,9 +132,10 @@ namespace RuckingenurEditor
             // empty.
             WidgetList = new List<Widget>();
 
+            StreamReader sr = null;
             try
             {
-                StreamReader sr = new StreamReader(new FileStream(filename, FileMode.Open));
+                sr = new StreamReader(new FileStream(filename, FileMode.Open));
 
                 while (!sr.EndOfStream)
                 {
@@ -226,6 +227,10 @@ namespace RuckingenurEditor
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message);
                 return false;
+            }
+            finally
+            {
+                if (sr != null) sr.Close();
             }
 
             return true;

@@ -48,8 +48,8 @@ namespace RuckingenurEditor
             }
         
             /// <summary>
-            /// Returns false only when the user cancels. The caller must then abort the new, open
-            /// or close.
+            /// Returns false only when the user cancels, at the prompt or in the Save As dialog. The
+            /// caller must then abort the new, open or close.
             /// </summary>
             bool SaveLevelBeforeClose(Level level)
             {
@@ -60,7 +60,7 @@ namespace RuckingenurEditor
                     {
                         case DialogResult.Yes:
                             SaveLevel(level);
-                            return true;
+                            return !fileDirty;
                         case DialogResult.No:
                             return true;
                         case DialogResult.Cancel:
@@ -532,6 +532,7 @@ namespace RuckingenurEditor
             public void DeleteWidget(Widget w)
             {
                 openedLevel.RemoveWidget(w);
+                DirtyLevel();
                 SelectWidget(null, true);
                 UpdateWidgetList();
             }
@@ -739,6 +740,7 @@ namespace RuckingenurEditor
                     ((Wire)selectedWidget).Rotation += 90;
                     break;
             }
+            DirtyLevel();
             Redraw();
             propertyGrid.Refresh();
         }

@@ -121,7 +121,7 @@ namespace RuckingenurPlayer
 		{
 			foreach (string s in serialData.Split(";".ToCharArray()))
 			{
-				string[] combo = s.Split("=,".ToCharArray());
+				string[] combo = s.Split("=".ToCharArray(), 2);
 				if (combo.Length == 2)
 				{
 					switch (combo[0].ToLower())
@@ -146,9 +146,10 @@ namespace RuckingenurPlayer
 			Filename = filename;
 			// Widgets from any previously opened file are discarded before parsing starts.
 			WidgetList = new List<Widget>();
+			StreamReader fileInput = null;
 			try
 			{
-				StreamReader fileInput = new StreamReader(new FileStream(filename, FileMode.Open));
+				fileInput = new StreamReader(new FileStream(filename, FileMode.Open));
                 while( fileInput.EndOfStream == false )
                 {
                     string s = fileInput.ReadLine();
@@ -245,6 +246,10 @@ namespace RuckingenurPlayer
 				System.Windows.Forms.MessageBox.Show(ex.Message);
 				return false;
 			}
+			finally
+			{
+				if (fileInput != null) fileInput.Close();
+			}
 			return true;
 		}
 
@@ -265,7 +270,7 @@ namespace RuckingenurPlayer
 		public string GenerateName( string typeName )
 		{
 			// Only this exact prefix is removed; any other namespace stays in the name.
-			typeName = typeName.Replace( "RuckingenurEditor.Widgets.", "" );
+			typeName = typeName.Replace( "RuckingenurPlayer.Widgets.", "" );
 			int cNum = 1;
 			string candidateName;
 			bool okName;

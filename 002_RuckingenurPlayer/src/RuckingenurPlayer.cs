@@ -547,6 +547,8 @@ namespace RuckingenurPlayer
 			
 			foreach(string timerName in timerKeys)
 			{
+				// A callback earlier in this tick may have cancelled this timer.
+				if(!timerRemaining.ContainsKey(timerName)) continue;
 				timerRemaining[timerName]	-= timeDelta;
 				if(timerRemaining[timerName] <= 0)
 				{

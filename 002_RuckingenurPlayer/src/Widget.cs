@@ -191,7 +191,7 @@ namespace RuckingenurPlayer
         /// <summary>
         /// Checks to see if the specified point is within the widget's boundaries.  If so, return True.
         /// </summary>
-        /// <param name="mouseLocation">Point, in screen coordinates, of the mouse cursor.</param>
+        /// <param name="mouseLocation">Point of the mouse cursor, relative to the widget's position.</param>
         /// <returns>true if mouse click is within bounds, false if not.</returns>
         public virtual bool HitTest(Point mouseLocation)
         {

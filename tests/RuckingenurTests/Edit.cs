@@ -57,21 +57,20 @@ namespace RuckingenurTests
         }
 
         /// <summary>
-        /// Runs the action while a dialog that opens is answered with the button of that text;
-        /// true if one was.
+        /// Runs the action while the dialogs that open are answered, in turn, with the buttons of
+        /// those texts; true if all were.
         /// </summary>
-        public static bool Answer(string button, Action action)
+        public static bool Answer(Action action, params string[] buttons)
         {
-            bool answered = false;
+            int answered = 0;
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms)
                     foreach (Button b in Buttons(form))
-                        if (b.Text.Replace("&", "") == button && form.Modal)
+                        if (b.Text.Replace("&", "") == buttons[answered] && form.Modal)
                         {
-                            timer.Stop();
-                            answered = true;
+                            if (++answered == buttons.Length) timer.Stop();
                             b.PerformClick();
                             return;
                         }
@@ -79,7 +78,7 @@ namespace RuckingenurTests
             timer.Start();
             action();
             timer.Stop();
-            return answered;
+            return answered == buttons.Length;
         }
 
         static System.Collections.Generic.IEnumerable<Button> Buttons(Control parent)
@@ -100,11 +99,11 @@ namespace RuckingenurTests
             return w;
         }
 
-        public void Menu(string item, string answer = null)
+        public void Menu(string item, params string[] answers)
         {
             Action click = () => Call(item + "ToolStripMenuItem_Click", null, EventArgs.Empty);
-            if (answer == null) click();
-            else Answer(answer, click);
+            if (answers.Length == 0) click();
+            else Answer(click, answers);
         }
 
         public void Dispose()

@@ -99,6 +99,13 @@ namespace RuckingenurTests
                 edit.Call("propertyGrid_PropertyValueChanged", grid, new PropertyValueChangedEventArgs(name, "Switch1"));
                 Assert.Equal("Untitled Level* - Ruckingenur Editor", edit.Form.Text);
                 Assert.Equal("PowerSwitch [Switch]", edit.Get<ComboBox>("widgetList").SelectedItem);
+
+                // A display wider than the preview text, or of a negative width, still draws.
+                LCDDisplay display = edit.Widget<LCDDisplay>("LCD Display", 300, 300);
+                display.Width = 120;
+                edit.Call("Redraw");
+                display.Width = -1;
+                edit.Call("Redraw");
             }
         }
 
@@ -148,12 +155,15 @@ namespace RuckingenurTests
                 edit.Get<ContextMenuStrip>("widgetContextMenuRotate").Close();
                 edit.Call("rotateWidgetToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Equal(90, wire.Rotation);
+                Assert.Equal("Untitled Level* - Ruckingenur Editor", edit.Form.Text);
+                edit.Set("fileDirty", false);
                 edit.Mouse("MouseDown", 410, 410, MouseButtons.Right);
                 Assert.True(edit.Get<ContextMenuStrip>("widgetContextMenu").Visible);
                 edit.Get<ContextMenuStrip>("widgetContextMenu").Close();
                 edit.Call("widgetDelete_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { wire }, edit.Level.WidgetList);
                 Assert.Equal(2, edit.Get<ComboBox>("widgetList").Items.Count);
+                Assert.True(edit.Get<bool>("fileDirty"));
             }
         }
 
@@ -176,6 +186,9 @@ namespace RuckingenurTests
                 Assert.Equal("Untitled Level - Ruckingenur Editor", edit.Form.Text);
 
                 edit.Widget<Widget>("Switch", 30, 40);
+                edit.Call("DirtyLevel");
+                edit.Menu("new", "Yes", "Cancel");
+                Assert.Single(edit.Level.WidgetList);
                 edit.Get<SaveFileDialog>("saveFile").FileName = path;
                 edit.Menu("saveAs", "Save");
                 Assert.Equal(new[] { "Switch;name=Switch1;x=30;y=40;displaylevel=10", "_Level;background=;objective=" }, File.ReadAllLines(path));
@@ -194,7 +207,7 @@ namespace RuckingenurTests
                 Assert.StartsWith("Switch;name=Switch1;x=50;", File.ReadAllLines(path)[0]);
 
                 edit.Call("DirtyLevel");
-                Assert.True(Edit.Answer("Cancel", () => edit.Form.Close()));
+                Assert.True(Edit.Answer(() => edit.Form.Close(), "Cancel"));
                 Assert.False(edit.Form.IsDisposed);
             }
         }
@@ -207,7 +220,7 @@ namespace RuckingenurTests
                 ExternalImage picture = edit.Widget<ExternalImage>("External Image", 10, 10);
                 picture.ImageFilename = "pic.png";
                 edit.Level.ImageFilename = "bg.png";
-                Assert.True(Edit.Answer("OK", () => edit.Menu("reloadAllImagesF")));
+                Assert.True(Edit.Answer(() => edit.Menu("reloadAllImagesF"), "OK"));
                 new Bitmap(30, 20).Save(Path.Combine(edit.Folder, "pic.png"));
                 using (Bitmap background = new Bitmap(40, 40))
                 {
@@ -216,7 +229,7 @@ namespace RuckingenurTests
                 }
                 edit.Level.Filename = Path.Combine(edit.Folder, "b.ruck");
                 Assert.Equal(new Size(200, 50), picture.GetBoundingBox().Size);
-                Assert.False(Edit.Answer("OK", () => edit.Menu("reloadAllImagesF")));
+                Assert.False(Edit.Answer(() => edit.Menu("reloadAllImagesF"), "OK"));
                 Assert.Equal(new Size(30, 20), picture.GetBoundingBox().Size);
                 Assert.Equal(Color.Red.ToArgb(), edit.Pixel(35, 35).ToArgb());
             }

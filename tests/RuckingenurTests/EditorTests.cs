@@ -37,13 +37,13 @@ namespace RuckingenurTests
                     w.Y = 20 + i;
                     w.DisplayLevel = i;
                 }
-                edit.Level.Objective = "Find the fault";
+                edit.Level.Objective = "Find the fault, then mend it";
                 edit.Level.Filename = Path.Combine(edit.Folder, "all.ruck");
                 edit.Call("saveToolStripMenuItem_Click", null, EventArgs.Empty);
 
                 string[] saved = File.ReadAllLines(edit.Level.Filename);
                 Assert.Equal(20, saved.Length);
-                Assert.Equal("_Level;background=;objective=Find the fault", saved[19]);
+                Assert.Equal("_Level;background=;objective=Find the fault, then mend it", saved[19]);
 
                 RuckingenurEditor.Level editorLevel = new RuckingenurEditor.Level();
                 Assert.True(editorLevel.Open(edit.Level.Filename));
@@ -52,7 +52,8 @@ namespace RuckingenurTests
 
                 Assert.Equal(saved.Take(19), editorLevel.WidgetList.Select(w => w.Serialize()));
                 Assert.Equal(saved.Take(19), playerLevel.WidgetList.Select(w => w.Serialize()));
-                Assert.Equal("Find the fault", playerLevel.Objective);
+                Assert.Equal("Find the fault, then mend it", editorLevel.Objective);
+                Assert.Equal("Find the fault, then mend it", playerLevel.Objective);
             }
         }
     }

@@ -61,13 +61,16 @@ namespace RuckingenurTests
         public void TimersCallBackOnceOrAgainUntilCancelled()
         {
             Play play = new Play(Log, "function LEVEL_Update(dt) if not set then set = true\n" +
-                "  API_SetTimer('o', 0.05, false) API_SetTimer('a', 0.05, true) API_SetTimer('n', 0.05, true) API_SetTimer('n', 0, false) end end\n" +
-                "function LEVEL_TimerCallback(name) API_WidgetSet('Log', 'value', API_WidgetGet('Log', 'value') .. name) end");
-            play.Run(40);
+                "  API_SetTimer('o', 0.05, false) API_SetTimer('a', 0.05, true) API_SetTimer('n', 0.05, true) API_SetTimer('n', 0, false)\n" +
+                "  API_SetTimer('c', 0.05, false) API_SetTimer('x', 0.05, true) end end\n" +
+                "function LEVEL_TimerCallback(name) API_WidgetSet('Log', 'value', API_WidgetGet('Log', 'value') .. name)\n" +
+                "  if name == 'c' then API_SetTimer('x', 0, false) end end");
+            Assert.Equal(40, play.Run(40));
             string calls = play.Shown("Log");
             Assert.Equal(1, calls.Count(c => c == 'o'));
             Assert.True(calls.Count(c => c == 'a') >= 3, calls);
             Assert.DoesNotContain("n", calls);
+            Assert.DoesNotContain("x", calls);
         }
 
         [Fact]

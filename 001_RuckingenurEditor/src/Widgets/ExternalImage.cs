@@ -49,6 +49,7 @@ namespace RuckingenurEditor.Widgets
                 String filename = Path.GetDirectoryName(m_myLevel.Filename) + Path.DirectorySeparatorChar + ImageFilename;
                 if (File.Exists(filename))
                 {
+                    if (srfImage != null) srfImage.Dispose();
                     srfImage = new Surface(filename);
                     imageLoaded = true;
                     width = srfImage.Width;
@@ -101,6 +102,7 @@ namespace RuckingenurEditor.Widgets
                 // is blank.
                 Surface srfText = f.Render(ImageFilename + " ", Color.Black, false);
                 srfScreen.Blit(srfText, new System.Drawing.Point(X + 2, Y + 2));
+                srfText.Dispose();
             }
             if (selected)
             {

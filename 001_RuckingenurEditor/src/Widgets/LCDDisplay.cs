@@ -10,8 +10,7 @@ namespace RuckingenurEditor.Widgets
     class LCDDisplay : Widget
     {
         /// <summary>
-        /// Sample text used for the preview. Substring(0, Width) throws when Width is negative or
-        /// larger than these 100 characters.
+        /// Sample text used for the preview. A Width beyond these 100 characters shows all of them.
         /// </summary>
         string TestString = "0123456789012345678901234567890123456789012345678901234567890123456789012345678901234567890123456789";
         Color m_fcolor;
@@ -66,8 +65,9 @@ namespace RuckingenurEditor.Widgets
         {
             srfScreen.Fill(GetBoundingBox(), BackColor);
             // Only one line of Width characters is rendered. Height changes the box size only.
-            Surface tempLetters = ResourceDatabase.GetFont("ProggySquareSZ:32").Render(TestString.Substring(0, Width), ForeColor, BackColor);
+            Surface tempLetters = ResourceDatabase.GetFont("ProggySquareSZ:32").Render(TestString.Substring(0, Math.Max(0, Math.Min(Width, TestString.Length))), ForeColor, BackColor);
             srfScreen.Blit(tempLetters, new Point(X + 4, Y + 5));
+            tempLetters.Dispose();
             // The 2 px black frame is drawn after the text so it sits over the edges of the filled
             // area.
             DrawRectangle(srfScreen, GetBoundingBox(), Color.Black, 2);
@@ -92,15 +92,15 @@ namespace RuckingenurEditor.Widgets
         {
             foreach (string pair in serialData.Split(";".ToCharArray()))
             {
-                // Also splitting on ',' lets the color values arrive as separate pieces. A name
-                // containing ',' or '=' keeps only its first piece.
+                // Also splitting on ',' lets the color values arrive as separate pieces. The name is
+                // read whole from the pair, so a ',' in it is kept.
                 string[] identity = pair.Split("=,".ToCharArray());
                 // Uses ">= 2" rather than "== 2" so the four-piece color entries are accepted.
                 if (identity.Length >= 2)
                     switch (identity[0].ToLower())
                     {
                         case "name":
-                            Name = identity[1];
+                            Name = pair.Substring(pair.IndexOf('=') + 1);
                             break;
                         case "x":
                             X = int.Parse(identity[1]);

@@ -92,7 +92,9 @@ namespace RuckingenurEditor.Widgets
 
             // rotate, and then "scale double", so our image will match the SubSurface locations, which are at half-scale...
 
+            if (srfText != null) srfText.Dispose();
             srfText = srfTextLines.CreateRotatedSurface(Rotation, false).CreateScaleDoubleSurface();
+            srfTextLines.Dispose();
             return;
         }
 

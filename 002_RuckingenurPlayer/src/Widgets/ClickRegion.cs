@@ -37,7 +37,7 @@ namespace RuckingenurPlayer.Widgets
             this.Width = 100;
             this.Height = 100;
 
-            ScriptActions = "clicked: Called when the user clicks within the click region.";
+            ScriptActions = "mousedown: Called on mouse down.\r\nmouseup: Called on mouse up.";
         }
 
         public override System.Drawing.Rectangle GetBoundingBox()
@@ -110,7 +110,7 @@ namespace RuckingenurPlayer.Widgets
         }
 
         /// <summary>
-        /// Raises "mousedown" and "mouseup", while the declared script action is "clicked".
+        /// Raises "mousedown" and "mouseup", the script actions declared above.
         /// </summary>
         public override void MouseDown(Point mousePosition)
         {

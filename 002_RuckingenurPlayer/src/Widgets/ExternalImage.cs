@@ -71,6 +71,7 @@ namespace RuckingenurPlayer.Widgets
                 Font fontSmall = ResourceDatabase.GetFont("ProggySquareSZ:16");
                 Surface srfFloatPoint = fontSmall.Render("Unable to load image: " + ImageFilename + " ", Color.Black, false);
                 srfScreen.Blit(srfFloatPoint, new Point(X + 2, Y + 2));
+                srfFloatPoint.Dispose();
             }
 
             if (selected)
@@ -131,6 +132,7 @@ namespace RuckingenurPlayer.Widgets
 
                 if (File.Exists(filename))
                 {
+                    if (srfImage != null) srfImage.Dispose();
                     srfImage = new Surface(filename);
                     imageLoaded = true;
                     // The bounding box takes the loaded image's size. A missing file restores the

@@ -34,12 +34,14 @@ namespace RuckingenurPlayer.Widgets
 					// same as the display's.
 					Surface textSrf = ResourceDatabase.GetFont("ProggySquareSZ:32").Render( text, m_fcolor, m_bcolor, false );
                     surface.Blit( textSrf, new Point( loc.X, loc.Y + 19 * i ) );
+                    textSrf.Dispose();
                     break;
                 }
                 else
                 {
 					Surface textSrf = ResourceDatabase.GetFont("ProggySquareSZ:32").Render( text.Substring( 0, numCols ), m_fcolor, m_bcolor, false );
                     surface.Blit( textSrf, new Point( loc.X, loc.Y + 19 * i ) );
+                    textSrf.Dispose();
                     // A remainder shorter than numCols is drawn on the next pass, and the loop
                     // then stops.
                     text = text.Substring( numCols );
@@ -105,7 +107,7 @@ namespace RuckingenurPlayer.Widgets
             // Order matters: background first, then text, then the border, so the text surfaces
             // never cover the border.
             srfScreen.Fill( GetBoundingBox(), BackColor );
-            DrawMultilineText( srfScreen, PropValue, new Point( X + 4, Y + 5 ), Width, Height );
+            DrawMultilineText( srfScreen, PropValue, new Point( X + 4, Y + 5 ), Math.Max( Width, 0 ), Height );
             DrawRectangle( srfScreen, GetBoundingBox(), Color.Black, 2 );
             if( selected ) DrawRectangle( srfScreen, GetBoundingBox(), Color.Red );
         }
@@ -122,14 +124,14 @@ namespace RuckingenurPlayer.Widgets
             foreach( string s in serialData.Split( ";".ToCharArray() ) )
             {
                 // Splitting on ',' as well as '=' gives fcolor and bcolor their three separate
-                // components.
+                // components. The name is read whole from the pair, so a ',' in it is kept.
                 string[] combo = s.Split( "=,".ToCharArray() );
                 if( combo.Length >= 2 )
                 {
                     switch( combo[0].ToLower() )
                     {
                         case "name":
-                            Name = combo[1];
+                            Name = s.Substring( s.IndexOf( '=' ) + 1 );
                             break;
                         case "x":
                             X = int.Parse( combo[1] );
@@ -158,7 +160,7 @@ namespace RuckingenurPlayer.Widgets
             }
         }
 
-        /// <param name="mouseLocation">The location of the mouse, in global coordinates</param>
+        /// <param name="mouseLocation">The location of the mouse, relative to the widget's position</param>
         public override bool HitTest( Point mouseLocation)
         {
             //Make bounding box

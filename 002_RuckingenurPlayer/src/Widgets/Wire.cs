@@ -163,7 +163,7 @@ namespace RuckingenurPlayer.Widgets
 			}
 		}
 
-		/// <param name="mouseLocation">The location of the mouse, in global coordinates</param>
+		/// <param name="mouseLocation">The location of the mouse, relative to the widget's position</param>
 		public override bool HitTest(Point mouseLocation)
 		{
 			//Make bounding box
