@@ -60,25 +60,25 @@ namespace RuckingenurEditor.Widgets
         {
             foreach (string pair in serialData.Split(";".ToCharArray()))
             {
-                string[] identity = pair.Split("=,".ToCharArray());
-                if (identity.Length >= 2)
-                    switch (identity[0].ToLower())
+                string[] varSplit = pair.Split("=,".ToCharArray());
+                if (varSplit.Length >= 2)
+                    switch (varSplit[0].ToLower())
                     {
                         case "name":
-                            Name = identity[1];
+                            Name = varSplit[1];
                             break;
                         case "x":
-                            X = int.Parse(identity[1]);
+                            X = int.Parse(varSplit[1]);
                             break;
                         case "y":
-                            Y = int.Parse(identity[1]);
+                            Y = int.Parse(varSplit[1]);
                             break;
                         case "color":
                             // Each component must be between 0 and 255, or FromArgb throws.
-                            ButtonColor = Color.FromArgb(int.Parse(identity[1]), int.Parse(identity[2]), int.Parse(identity[3]));
+                            ButtonColor = Color.FromArgb(int.Parse(varSplit[1]), int.Parse(varSplit[2]), int.Parse(varSplit[3]));
                             break;
                         case "displaylevel":
-                            DisplayLevel = int.Parse(identity[1]);
+                            DisplayLevel = int.Parse(varSplit[1]);
                             break;
                     }
             }

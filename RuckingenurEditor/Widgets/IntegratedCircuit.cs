@@ -95,31 +95,31 @@ namespace RuckingenurEditor.Widgets
         {
             foreach (string pair in serialData.Split(";".ToCharArray()))
             {
-                string[] identity = pair.Split("=".ToCharArray());
-                if (identity.Length == 2)
-                    switch (identity[0].ToLower())
+                string[] varSplit = pair.Split("=".ToCharArray());
+                if (varSplit.Length == 2)
+                    switch (varSplit[0].ToLower())
                     {
                         case "name":
-                            Name = identity[1];
+                            Name = varSplit[1];
                             break;
                         case "x":
-                            X = int.Parse(identity[1]);
+                            X = int.Parse(varSplit[1]);
                             break;
                         case "y":
-                            Y = int.Parse(identity[1]);
+                            Y = int.Parse(varSplit[1]);
                             break;
                         case "alignment":
-                            Alignment = bool.Parse(identity[1]);
+                            Alignment = bool.Parse(varSplit[1]);
                             break;
                         case "size":
                             // Goes through the setter, so a stored size below 2 loads as 2.
-                            Size = int.Parse(identity[1]);
+                            Size = int.Parse(varSplit[1]);
                             break;
                         case "displaylevel":
-                            DisplayLevel = int.Parse(identity[1]);
+                            DisplayLevel = int.Parse(varSplit[1]);
                             break;
                         case "datasheet":
-                            Datasheet = identity[1];
+                            Datasheet = varSplit[1];
                             break;
                     }
             }

@@ -94,35 +94,35 @@ namespace RuckingenurEditor.Widgets
             {
                 // Also splitting on ',' lets the color values arrive as separate pieces. The name is
                 // read whole from the pair, so a ',' in it is kept.
-                string[] identity = pair.Split("=,".ToCharArray());
+                string[] varSplit = pair.Split("=,".ToCharArray());
                 // Uses ">= 2" rather than "== 2" so the four-piece color entries are accepted.
-                if (identity.Length >= 2)
-                    switch (identity[0].ToLower())
+                if (varSplit.Length >= 2)
+                    switch (varSplit[0].ToLower())
                     {
                         case "name":
                             Name = pair.Substring(pair.IndexOf('=') + 1);
                             break;
                         case "x":
-                            X = int.Parse(identity[1]);
+                            X = int.Parse(varSplit[1]);
                             break;
                         case "y":
-                            Y = int.Parse(identity[1]);
+                            Y = int.Parse(varSplit[1]);
                             break;
                         case "width":
-                            Width = int.Parse(identity[1]);
+                            Width = int.Parse(varSplit[1]);
                             break;
                         case "height":
-                            Height = int.Parse(identity[1]);
+                            Height = int.Parse(varSplit[1]);
                             break;
                         case "fcolor":
                             // Each component must be between 0 and 255, or FromArgb throws.
-                            ForeColor = Color.FromArgb(int.Parse(identity[1]), int.Parse(identity[2]), int.Parse(identity[3]));
+                            ForeColor = Color.FromArgb(int.Parse(varSplit[1]), int.Parse(varSplit[2]), int.Parse(varSplit[3]));
                             break;
                         case "bcolor":
-                            BackColor = Color.FromArgb(int.Parse(identity[1]), int.Parse(identity[2]), int.Parse(identity[3]));
+                            BackColor = Color.FromArgb(int.Parse(varSplit[1]), int.Parse(varSplit[2]), int.Parse(varSplit[3]));
                             break;
                         case "displaylevel":
-                            DisplayLevel = int.Parse(identity[1]);
+                            DisplayLevel = int.Parse(varSplit[1]);
                             break;
                     }
             }

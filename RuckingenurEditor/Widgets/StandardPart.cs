@@ -12,7 +12,7 @@ namespace RuckingenurEditor.Widgets
     class StandardPart : Widget
     {
         Surface srfIcon;
-        StandardParts m_icon;
+        StandardParts m_part;
         string m_datasheet;
         /// <summary>
         /// Keeps its last value when no icon is found for the part, and is empty at first, so the
@@ -23,9 +23,9 @@ namespace RuckingenurEditor.Widgets
         [Category("Specific Properties"), Description("(StandardPart) The part to display.")]
         public StandardParts Part
         {
-            get { return m_icon; }
+            get { return m_part; }
             // Setting the part reloads the icon, so the bounding box follows the new image.
-            set { m_icon = value; LoadIcon(); }
+            set { m_part = value; LoadIcon(); }
         }
 
         [Category("Specific Properties"), Description("(String) The local image to be displayed in the datasheet window when this part is clicked. Leaving it blank will display \"No Component Selected\", while using \"unknown\" will display \"Unknown Component\".")]
@@ -84,29 +84,29 @@ namespace RuckingenurEditor.Widgets
             {
                 // Only '=' splits here, so a name or datasheet value containing '=' gives more
                 // than two pieces and is skipped on load.
-                string[] identity = pair.Split("=".ToCharArray());
-                if (identity.Length == 2)
-                    switch (identity[0].ToLower())
+                string[] varSplit = pair.Split("=".ToCharArray());
+                if (varSplit.Length == 2)
+                    switch (varSplit[0].ToLower())
                     {
                         case "name":
-                            Name = identity[1];
+                            Name = varSplit[1];
                             break;
                         case "x":
-                            X = int.Parse(identity[1]);
+                            X = int.Parse(varSplit[1]);
                             break;
                         case "y":
-                            Y = int.Parse(identity[1]);
+                            Y = int.Parse(varSplit[1]);
                             break;
                         case "displaylevel":
-                            DisplayLevel = int.Parse(identity[1]);
+                            DisplayLevel = int.Parse(varSplit[1]);
                             break;
                         case "part":
                             // Parts are saved as the enum's integer value, so reordering
                             // StandardParts changes what existing levels load as.
-                            Part = (StandardParts)int.Parse(identity[1]);
+                            Part = (StandardParts)int.Parse(varSplit[1]);
                             break;
                         case "datasheet":
-                            Datasheet = identity[1];
+                            Datasheet = varSplit[1];
                             break;
                     }
             }

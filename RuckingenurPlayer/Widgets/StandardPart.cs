@@ -13,7 +13,7 @@ namespace RuckingenurPlayer.Widgets
         Surface srfIcon;
 
         private string m_datasheet;
-        private StandardParts m_icon;
+        private StandardParts m_part;
 
         /// <summary>
         /// (StandardPart) The part to display.
@@ -21,9 +21,9 @@ namespace RuckingenurPlayer.Widgets
         [CategoryAttribute("Specific Properties"), DescriptionAttribute("(StandardPart) The part to display.")]
         public StandardParts Part
         {
-            get { return m_icon; }
+            get { return m_part; }
             // Changing the part reloads its icon, which also resizes the bounding box.
-            set { m_icon = value; LoadIcon(); }
+            set { m_part = value; LoadIcon(); }
         }
 
         /// <summary>
