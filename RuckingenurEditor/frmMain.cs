@@ -41,7 +41,7 @@ namespace RuckingenurEditor
 
         #region Form Startup / Teardown
 
-            void Form1_Load(object sender, EventArgs e)
+            void frmMain_Load(object sender, EventArgs e)
             {
                 NewLevel();
                 SelectWidget(null, true);
@@ -360,8 +360,7 @@ namespace RuckingenurEditor
                 {
                     if ((w_ != w) && (w_.DisplayLevel > w.DisplayLevel) && !frictionDragList.Contains(w_))
                     {
-                        Rectangle mBBox = w_.GetBoundingBox();
-                        if((mBBox.IntersectsWith(w.GetBoundingBox())) || (w_.GetBoundingBox().Contains(w.GetBoundingBox())))
+                        if((w_.GetBoundingBox().IntersectsWith(w.GetBoundingBox())) || (w_.GetBoundingBox().Contains(w.GetBoundingBox())))
                         {
                             frictionDragList.Add(w_);
                             FrictionSelect(w_);
@@ -415,8 +414,7 @@ namespace RuckingenurEditor
                             // GetAsyncKeyState reads the live key state. A negative short (high
                             // bit set) means the key is down now. Either Shift key starts a group
                             // drag.
-                            short shiftState = GetAsyncKeyState(Keys.RShiftKey);
-                            if ((shiftState < 0) || (GetAsyncKeyState(Keys.LShiftKey) < 0))
+                            if ((GetAsyncKeyState(Keys.RShiftKey) < 0) || (GetAsyncKeyState(Keys.LShiftKey) < 0))
                             {
                                 frictionDragList = new List<Widget>();
                                 FrictionSelect(w);
@@ -751,14 +749,14 @@ namespace RuckingenurEditor
             // never saved cannot be run.
             if ((openedLevel != null) && (openedLevel.Filename != null))
             {
-                Process durFN = new Process();
-                durFN.StartInfo.FileName = "RuckingenurPlayer.exe";
+                Process playerProcess = new Process();
+                playerProcess.StartInfo.FileName = "RuckingenurPlayer.exe";
                 // The path is quoted so that a path with spaces stays one argument.
-                durFN.StartInfo.Arguments = "\"" + openedLevel.Filename + "\"";
+                playerProcess.StartInfo.Arguments = "\"" + openedLevel.Filename + "\"";
                 // With shell execute, the working directory is where the player executable is
                 // looked up, next to the editor.
-                durFN.StartInfo.WorkingDirectory = Application.StartupPath;
-                durFN.Start();
+                playerProcess.StartInfo.WorkingDirectory = Application.StartupPath;
+                playerProcess.Start();
             }
         }
     }
