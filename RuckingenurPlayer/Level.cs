@@ -57,7 +57,7 @@ namespace RuckingenurPlayer
         /// <summary>
         /// Draws the specified level
         /// </summary>
-        /// <param name="screenSurface">Surface to draw onto</param>
+        /// <param name="srfScreen">Surface to draw onto</param>
         public void Draw( Surface srfScreen, Widget selectedWidget, bool highlightClickRegions )
         {
             // Draw background, if we have one

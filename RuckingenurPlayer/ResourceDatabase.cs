@@ -44,8 +44,7 @@ namespace RuckingenurPlayer
             // Surface instance, so a change made by one caller shows up for all of them.
             if( !imageDictionary.ContainsKey( imageName ) )
             {
-                Surface temp = new Surface( "images/" + imageName + ".png" );
-                imageDictionary.Add( imageName, temp );
+                imageDictionary.Add( imageName, new Surface( "images/" + imageName + ".png" ) );
             }
             return imageDictionary[imageName];
         }
@@ -65,8 +64,7 @@ namespace RuckingenurPlayer
                 string[] splitName = fontName.Split( ":".ToCharArray() );
                 if( splitName.Length == 2 )
                 {
-                    Font temp = new Font( splitName[0] + ".ttf", int.Parse( splitName[1] ) );
-                    fontDictionary.Add( fontName, temp );
+                    fontDictionary.Add( fontName, new Font( splitName[0] + ".ttf", int.Parse( splitName[1] ) ) );
                 }
             }
             return fontDictionary[fontName];
@@ -89,13 +87,11 @@ namespace RuckingenurPlayer
                 // the cache key keeps the full name, underscore included.
                 if( soundName[0] == '_' )
                 {
-                    Sound temp = new Sound( "sounds/" + soundName.Substring( 1 ) + ".wav" );
-                    soundDictionary[soundName] = temp;
+                    soundDictionary[soundName] = new Sound( "sounds/" + soundName.Substring( 1 ) + ".wav" );
                 }
                 else
                 {
-                    Sound temp = new Sound( soundName );
-                    soundDictionary[soundName] = temp;
+                    soundDictionary[soundName] = new Sound( soundName );
                 }
             }
             return soundDictionary[soundName];

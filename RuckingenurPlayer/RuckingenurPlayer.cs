@@ -64,10 +64,7 @@ namespace RuckingenurPlayer
 			{
 				try
 				{
-					RuckingenurPlayer rPlayer;
-					
-					rPlayer = new RuckingenurPlayer();
-					rPlayer.Run(args[0]);
+					new RuckingenurPlayer().Run(args[0]);
 				}
 				catch(Exception except)
 				{
@@ -829,8 +826,7 @@ namespace RuckingenurPlayer
 			try
 			{
 				returnVals	 = luaFuncReadVoltage.Call(funcArgs);
-				double temp	= (double)returnVals[0];
-				return (float)temp;
+				return (float)(double)returnVals[0];
 			}
 			catch(LuaException e)
 			{
@@ -896,8 +892,7 @@ namespace RuckingenurPlayer
 						{
 							case "access":
 							{
-								double temp	= (double)de.Value;
-								access = (RegAccess)(int)temp;
+								access = (RegAccess)(int)(double)de.Value;
 								break;
 							}
 							

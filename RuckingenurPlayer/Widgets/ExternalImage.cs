@@ -69,9 +69,9 @@ namespace RuckingenurPlayer.Widgets
                 DrawRectangle(srfScreen, GetBoundingBox(), Color.Black);
                 // The placeholder text is rendered again on every frame.
                 Font fontSmall = ResourceDatabase.GetFont("ProggySquareSZ:16");
-                Surface srfFloatPoint = fontSmall.Render("Unable to load image: " + ImageFilename + " ", Color.Black, false);
-                srfScreen.Blit(srfFloatPoint, new Point(X + 2, Y + 2));
-                srfFloatPoint.Dispose();
+                Surface srfText = fontSmall.Render("Unable to load image: " + ImageFilename + " ", Color.Black, false);
+                srfScreen.Blit(srfText, new Point(X + 2, Y + 2));
+                srfText.Dispose();
             }
 
             if (selected)
